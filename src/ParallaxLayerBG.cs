@@ -1,0 +1,127 @@
+using UnityEngine;
+
+/// <summary>
+/// This is the far background. It starts at half the speed of ParallaxLayer and gains the same
+/// 0.025 for every 200 points.
+/// </summary>
+public class ParallaxLayerBG : MonoBehaviour {
+	
+	float m_fFallSpeed;
+	Vector3 moveDirection = Vector3.zero;
+	
+	WorldController m_csWorldController;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		CharacterController controller = GetComponent<CharacterController>();
+		m_csWorldController = GameObject.Find("WorldController").GetComponent<WorldController>();		
+		
+		m_fFallSpeed = -0.1f;
+		moveDirection.y = m_fFallSpeed;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		CharacterController controller = GetComponent<CharacterController>();
+			
+		// Example: a score of 450 gives -0.15. At 4000 or more it stays at -0.6.
+		if(m_csWorldController.m_iScore < 200)
+		{
+			moveDirection.y = -0.1f;
+		}
+		else if(m_csWorldController.m_iScore < 400)
+		{
+			moveDirection.y = -0.125f;
+		}
+		else if(m_csWorldController.m_iScore < 600)
+		{
+			moveDirection.y = -0.15f;
+		}
+		else if(m_csWorldController.m_iScore < 800)
+		{
+			moveDirection.y = -0.175f;
+		}
+		else if(m_csWorldController.m_iScore < 1000)
+		{
+			moveDirection.y = -0.2f;
+		}
+		else if(m_csWorldController.m_iScore < 1200)
+		{
+			moveDirection.y = -0.225f;
+		}
+		else if(m_csWorldController.m_iScore < 1400)
+		{
+			moveDirection.y = -0.25f;
+		}
+		else if(m_csWorldController.m_iScore < 1600)
+		{
+			moveDirection.y = -0.275f;
+		}
+		else if(m_csWorldController.m_iScore < 1800)
+		{
+			moveDirection.y = -0.3f;
+		}
+		else if(m_csWorldController.m_iScore < 2000)
+		{
+			moveDirection.y = -0.325f;
+		}
+		else if(m_csWorldController.m_iScore < 2200)
+		{
+			moveDirection.y = -0.35f;
+		}
+		else if(m_csWorldController.m_iScore < 2400)
+		{
+			moveDirection.y = -0.375f;
+		}
+		
+		else if(m_csWorldController.m_iScore < 2600)
+		{
+			moveDirection.y = -0.4f;
+		}
+		else if(m_csWorldController.m_iScore < 2800)
+		{
+			moveDirection.y = -0.425f;
+		}
+		else if(m_csWorldController.m_iScore < 3000)
+		{
+			moveDirection.y = -0.45f;
+		}
+		else if(m_csWorldController.m_iScore < 3200)
+		{
+			moveDirection.y = -0.475f;
+		}
+		else if(m_csWorldController.m_iScore < 3400)
+		{
+			moveDirection.y = -0.5f;
+		}
+		else if(m_csWorldController.m_iScore < 3600)
+		{
+			moveDirection.y = -0.525f;
+		}
+		else if(m_csWorldController.m_iScore < 3800)
+		{
+			moveDirection.y = -0.55f;
+		}
+		else if(m_csWorldController.m_iScore < 4000)
+		{
+			moveDirection.y = -0.575f;
+		}
+		else
+		{
+			moveDirection.y = -0.6f;
+		}
+		
+
+		// Wraps to y 2.5 and z 10, behind the ParallaxLayer layers at z 5.
+		if(transform.position.y < -1.5f)
+		{
+			transform.position = new Vector3(transform.position.x, 2.5f, 10.0f);
+		}
+		
+		
+
+		controller.Move(moveDirection  * Time.deltaTime);
+	}
+}
