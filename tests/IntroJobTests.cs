@@ -107,6 +107,17 @@ public class IntroJobTests : GameTest
         Tap("2SFX");
         Assert.Equal(0, Stored("SFX"));
         Assert.Equal("Txt_SfxOff", SpriteOf("2SFX"));
+        host.Wait(0.6f);
+        Tap("7Resume");
+        host.Wait(0.6f);
+        StartGame();
+        GameObject gem = Place(World.m_goFallingGemRed, 0, -0.16f);
+        GameObject rock = Place(World.m_goFallingRockObstaclePrefab, 0, 0.1f);
+        host.Wait(0.4f);
+        Assert.True(Hero.m_bPlayerIsDead);
+        Assert.False(gem.GetComponent<AudioSource>().isPlaying);
+        Assert.False(rock.GetComponent<AudioSource>().isPlaying);
+        Assert.Null(LastSound("Player"));
     }
 
     [Fact]

@@ -132,7 +132,7 @@ public class RuleTests : GameTest
             last = X("Player");
             host.Frame();
         }
-        Assert.True(last > 0.92f);
+        Assert.InRange(last, 0.92f, 0.94f);
         Assert.InRange(X("Player"), -0.91f, -0.88f);
     }
 
@@ -197,9 +197,10 @@ public class RuleTests : GameTest
     {
         Open();
         Tap("OptionsButton");
+        host.Wait(0.4f);
         Tap("1Music");
         Assert.Equal(1, Stored("MUSIC"));
-        host.Wait(0.5f);
+        host.Wait(0.1f);
         Tap("1Music");
         Assert.Equal(0, Stored("MUSIC"));
         Tap("1Music");
