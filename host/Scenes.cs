@@ -58,7 +58,7 @@ public static class Scenes
 
     static GameObject FullScreenCover()
     {
-        GameObject go = Make("FadeInOutFullScreen", 0, 0, -5);
+        GameObject go = Make("FadeInOutFullScreen", 0, 0, -3);
         Sprite(go, "Black").color = Color.black;
         go.AddComponent<FadeInOutFullScreen>();
         return go;
