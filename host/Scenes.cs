@@ -97,7 +97,6 @@ public static class Scenes
         IntroScript intro = controller.AddComponent<IntroScript>();
         intro.m_goControlPanelVariables = ControlPanelVariablesPrefab();
         intro.m_csRevMobControlerScript = revMob;
-        intro.m_acBackgroundMusic = new AudioClip("IntroMusic");
         intro.m_acButtonToggle = new AudioClip("ButtonToggle");
 
         GameObject cover = FullScreenCover();
@@ -192,11 +191,8 @@ public static class Scenes
         wc.m_goFallingGemBlue = Gem("Blue");
         wc.m_goFallingGemGreen = Gem("Green");
         wc.m_acButtonToggle = new AudioClip("ButtonToggle");
-        wc.m_acBackgroundMusic = new AudioClip("GameMusic");
         wc.m_goGameOptions = OptionsPanel("GameOptions", "GameOptions", "PauseColliderMenu", "5Quit");
-        wc.m_goFadeInOutFullScreen = cover;
         wc.m_csFadeInOutFullScreen = cover.GetComponent<FadeInOutFullScreen>();
-        wc.m_csRevMobControllerScript = revMob;
 
         // The hero stands in lane 0 on a tall ladder that lasts until the first objects come down.
         Climbable("Ladder", "Ladder", 2.8f, 0, 1.0f);
