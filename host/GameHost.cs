@@ -83,7 +83,7 @@ public sealed class GameHost
             sb.Append(go.name + " " + go.transform.position);
             if (go.GetComponent<Collider>() != null)
             {
-                Vector2 p = PixelOf(go.name);
+                Vector2 p = Camera.main.WorldToScreenPoint(go.transform.position);
                 sb.Append(" tap " + Math.Round(p.x) + " " + Math.Round(p.y));
             }
             tk2dSprite sprite = go.GetComponent<tk2dSprite>();

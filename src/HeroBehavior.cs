@@ -46,16 +46,14 @@ public class HeroBehavior : MonoBehaviour
 
        
         // Wraps horizontally. Re-entry lands at 0.91, inside the 0.92 bound, so it cannot bounce
-        // back at once. Setting x to a fixed 1 also drops any score-based speed bonus.
+        // back at once.
         if (transform.position.x > 0.92f) //player goes around screen
         {
             transform.position = new Vector3(-0.91f, transform.position.y, 0);
-            moveDirection.x = 1;
         }
         else if (transform.position.x < -0.92)
         {
             transform.position = new Vector3(0.91f, transform.position.y, 0);
-            moveDirection.x = -1;
         }
       
         controller.Move(moveDirection * Time.deltaTime);

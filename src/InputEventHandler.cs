@@ -230,7 +230,6 @@ public class InputEventHandler : MonoBehaviour
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     m_csRevMobControlerScript.ShowMoreGames();
-                    m_csRevMobControlerScript.ShowMoreGames();
             }
         }
 

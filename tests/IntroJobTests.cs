@@ -170,7 +170,7 @@ public class IntroJobTests : GameTest
         Tap("OptionsButton");
         host.Wait(0.6f);
         Tap("5Free");
-        Assert.True(Printed("RevMob.OpenAdLink") > 1);
+        Assert.Equal(2, Printed("RevMob.OpenAdLink"));
     }
 
     [Fact]

@@ -121,19 +121,25 @@ public class RuleTests : GameTest
         Assert.Equal("Falling", ClipOf("Player"));
     }
 
-    [Fact]
-    public void HeroWrapsAroundTheSideEdges()
+    [Theory]
+    [InlineData(1)]
+    [InlineData(-1)]
+    public void HeroWrapsAroundTheSideEdges(int side)
     {
         Play();
-        host.Tap(420, 400);
+        World.m_iScore = 200;
+        host.Tap(240 + 180 * side, 400);
         float last = X("Player");
-        for (int i = 0; i < 120 && X("Player") >= last; i++)
+        for (int i = 0; i < 120 && X("Player") * side >= last * side; i++)
         {
             last = X("Player");
             host.Frame();
         }
-        Assert.InRange(last, 0.92f, 0.94f);
-        Assert.InRange(X("Player"), -0.91f, -0.88f);
+        Assert.InRange(last * side, 0.92f, 0.94f);
+        Assert.InRange(X("Player") * side, -0.91f, -0.88f);
+        last = X("Player");
+        for (int i = 0; i < 6; i++) host.Frame();
+        Assert.InRange((X("Player") - last) * side, 0.101f, 0.104f);
     }
 
     [Fact]
