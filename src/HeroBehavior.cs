@@ -271,7 +271,8 @@ public class HeroBehavior : MonoBehaviour
 
     void OnTriggerExit(Collider collision)
     {
-        if (m_bPlayerIsDead == false)
+        // A gem is no support, so leaving one neither starts a jump nor kills.
+        if (m_bPlayerIsDead == false && collision.collider.tag != "GemBlue" && collision.collider.tag != "GemRed" && collision.collider.tag != "GemGreen")
         {
             // Leaving a support while moving counts as a jump and starts the fall timer in Update.
             if (moveDirection.x != 0)//character is not standing still

@@ -108,8 +108,8 @@ public class InputManagerGame : MonoBehaviour {
 		}
 		else//For PC and Mac
 		{
-			// On PC and Mac the action fires only on release. m_v3StartPos is updated while the
-			// button is held, so it ends up at the last position held.
+			// On PC and Mac the action fires only on release. m_v3StartPos is taken when the
+			// button goes down, so a swipe measures the whole drag.
 			if(Input.GetMouseButton(0))
 			{
 				if(m_bMouseButtonPressed == false)
@@ -117,9 +117,8 @@ public class InputManagerGame : MonoBehaviour {
 					
 					m_bMouseButtonPressed = true;
 					
+					m_v3StartPos = Input.mousePosition;
 				}
-				
-				m_v3StartPos = Input.mousePosition;
 				
 			}
 			else if(m_bMouseButtonPressed == true)

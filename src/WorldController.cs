@@ -595,8 +595,8 @@ public class WorldController : MonoBehaviour
 		//randowm varietion of 3 rand outcomes has 1/3 posibility of happening
 		int random2 = Random.Range(1, 4) ;
 		
-		//local x position var
-		float xPos = 0.0f;
+		//local x position var, starting at the last lane so the loop below always picks another
+		float xPos = m_fLastPrefabXPosition;
 		
 		//logic so it doesnt repeat the last position of a climbing object
 		while(xPos==m_fLastPrefabXPosition)

@@ -86,6 +86,9 @@ public class GameJobTests : GameTest
         host.Wait(0.6f);
         Assert.False(gem);
         Assert.False(Hero.m_bPlayerIsDead);
+        Place(World.m_goFallingGemGreen, X("Player"), Y("Player") - 0.3f);
+        host.Wait(0.3f);
+        Assert.False(Hero.m_bPlayerIsDead);
     }
 
     [Fact]

@@ -65,6 +65,7 @@ public class RuleTests : GameTest
         Tap("PlayButton");
         host.Wait(2.1f);
         float[] climbEvery = { 1.8f, 1.45f }, rockEvery = { 4.0f, 2.3f };
+        bool sideAfterSide = false;
         for (int game = 0; game < 2; game++)
         {
             World.m_iScore = game == 0 ? 0 : 3000;
@@ -72,11 +73,13 @@ public class RuleTests : GameTest
             float[] lanes = spawns.Where(s => Climbables.Contains(s.Value.name.Replace("(Clone)", ""))).Select(s => s.Value.transform.position.x).ToArray();
             Assert.True(lanes.Length >= 4);
             Assert.All(lanes.Skip(1).Select((x, i) => x != lanes[i]), Assert.True);
+            sideAfterSide |= lanes.Skip(1).Where((x, i) => x != 0 && lanes[i] != 0).Any();
             float[] climbs = Times(spawns, Climbables);
             Assert.All(climbs.Skip(1).Select((t, i) => t - climbs[i]), t => Assert.Equal(climbEvery[game], t, 0.03));
             Assert.Equal(rockEvery[game], Times(spawns, "FallingRockObstacle")[0] - climbs[0], 0.03);
             Tap("ButtonPlay");
         }
+        Assert.True(sideAfterSide);
     }
 
     [Fact]
@@ -243,5 +246,13 @@ public class RuleTests : GameTest
         Click(new Vector2(420, 400), new Vector2(60, 400));
         host.Wait(0.1f);
         Assert.True(X("Player") < 0);
+        Play("SWIPE=1");
+        SystemInfo.deviceType = DeviceType.Desktop;
+        Input.mousePosition = new Vector2(60, 400);
+        Input.mouseButtonHeld = true;
+        host.Frame();
+        Click(new Vector2(420, 400), new Vector2(420, 400));
+        host.Wait(0.1f);
+        Assert.True(X("Player") > 0);
     }
 }
