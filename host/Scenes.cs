@@ -194,8 +194,9 @@ public static class Scenes
         wc.m_goGameOptions = OptionsPanel("GameOptions", "GameOptions", "PauseColliderMenu", "5Quit");
         wc.m_csFadeInOutFullScreen = cover.GetComponent<FadeInOutFullScreen>();
 
-        // The hero stands in lane 0 on a tall ladder that lasts until the first objects come down.
-        Climbable("Ladder", "Ladder", 2.8f, 0, 1.0f);
+        // The hero stands in lane 0 on a tall ladder that lasts until the first objects come down and
+        // leaves him before it is removed below the screen, so a hero who stays on it falls.
+        Climbable("Ladder", "Ladder", 2.1f, 0, 0.72f);
         GameObject player = Make("Player", 0, -0.5f, 0);
         Box<CharacterController>(player, 0.1f, 0.4f);
         player.AddComponent<tk2dAnimatedSprite>().spriteNames.Add("Hero");
