@@ -147,30 +147,19 @@ public class IntroJobTests : GameTest
         Assert.True(X("Player") < 0);
     }
 
-    [Fact]
-    public void MoreGamesButtonsShowChartBoostMoreApps()
+    [Theory]
+    [InlineData("MoreButton", "6More", "ChartBoostAndroid.showMoreApps")]
+    [InlineData("FreeButton", "5Free", "RevMob.OpenAdLink")]
+    public void MoreAndFreeGamesButtonsCallTheirAdSdkOncePerTap(string menuButton, string panelButton, string call)
     {
         Open();
-        Tap("MoreButton");
-        Assert.Equal(1, Printed("ChartBoostAndroid.showMoreApps"));
+        Tap(menuButton);
+        Assert.Equal(1, Printed(call));
         host.Wait(0.6f);
         Tap("OptionsButton");
         host.Wait(0.6f);
-        Tap("6More");
-        Assert.Equal(2, Printed("ChartBoostAndroid.showMoreApps"));
-    }
-
-    [Fact]
-    public void FreeGamesButtonsOpenTheRevMobAdLink()
-    {
-        Open();
-        Tap("FreeButton");
-        Assert.Equal(1, Printed("RevMob.OpenAdLink"));
-        host.Wait(0.6f);
-        Tap("OptionsButton");
-        host.Wait(0.6f);
-        Tap("5Free");
-        Assert.Equal(2, Printed("RevMob.OpenAdLink"));
+        Tap(panelButton);
+        Assert.Equal(2, Printed(call));
     }
 
     [Fact]
