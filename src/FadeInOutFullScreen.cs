@@ -7,8 +7,8 @@ using System.Collections;
 public class FadeInOutFullScreen : MonoBehaviour
 {
     private tk2dSprite sprite;
-    private float m_fFadeInBackgroundTime;
-    private float m_fFadeInTitleTime;
+    private float m_fFadeInTime;
+    private float m_fFadeOutTime;
 
 	void Start ()
     {
@@ -38,8 +38,8 @@ public class FadeInOutFullScreen : MonoBehaviour
     IEnumerator FadeIn()
     {
         yield return new WaitForSeconds(0.0000005f);
-        sprite.color = Color.Lerp(Color.clear, Color.black, m_fFadeInBackgroundTime);
-        m_fFadeInBackgroundTime += 0.05f;
+        sprite.color = Color.Lerp(Color.clear, Color.black, m_fFadeInTime);
+        m_fFadeInTime += 0.05f;
 
         if (sprite.color != Color.black)
             StartCoroutine("FadeIn");
@@ -48,8 +48,8 @@ public class FadeInOutFullScreen : MonoBehaviour
     IEnumerator FadeOut()
     {
         yield return new WaitForSeconds(0.0000005f);
-        sprite.color = Color.Lerp(Color.black, Color.clear, m_fFadeInTitleTime);
-        m_fFadeInTitleTime += 0.05f;
+        sprite.color = Color.Lerp(Color.black, Color.clear, m_fFadeOutTime);
+        m_fFadeOutTime += 0.05f;
 
         if (sprite.color != Color.clear)
             StartCoroutine("FadeOut");
