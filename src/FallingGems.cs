@@ -8,7 +8,7 @@ public class FallingGems : MonoBehaviour
 {
     private Vector3 moveDirection = Vector3.zero;
     private float m_fFallSpeed;
-    private tk2dAnimatedSprite test;
+    private tk2dAnimatedSprite m_animGem;
     private GameObject m_goWorldController;
     private WorldController m_csWorldController;
     private AudioSource m_asGemSound;
@@ -17,7 +17,7 @@ public class FallingGems : MonoBehaviour
     {
         m_csWorldController = GameObject.Find("WorldController").GetComponent<WorldController>();
         m_asGemSound = this.gameObject.GetComponent<AudioSource>();
-        test = this.transform.GetChild(0).GetComponent<tk2dAnimatedSprite>();
+        m_animGem = this.transform.GetChild(0).GetComponent<tk2dAnimatedSprite>();
         m_fFallSpeed = -1.1f;
         moveDirection.y = m_fFallSpeed;
     }
@@ -99,7 +99,7 @@ public class FallingGems : MonoBehaviour
 
     IEnumerator RunAnimation()
     {
-        test.Play("GotGem");
+        m_animGem.Play("GotGem");
         yield return new WaitForSeconds(0.5f);
         Destroy(gameObject);
     }
