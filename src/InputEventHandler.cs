@@ -21,10 +21,10 @@ public class InputEventHandler : MonoBehaviour
     /// True while the options panel held in go exists. Only 7Resume clears it, so the panel is
     /// never built twice at once.
     /// </summary>
-    private bool m_bOnce;
+    private bool m_bOptionsPanelOpen;
 
     //IntroScene
-    private bool m_bOnce2;
+    private bool m_bTapLocked;
 
     private bool m_bControlSwipe;
 
@@ -58,12 +58,12 @@ public class InputEventHandler : MonoBehaviour
         //IntroScene
         if (goTapedObject.name == "PlayButton")
         {
-            // m_bOnce2 is shared by every button, so one accepted tap locks all of them for 0.5 s.
+            // m_bTapLocked is shared by every button, so one accepted tap locks all of them for 0.5 s.
             // InputMgr reports a held finger every frame, and without this lock a single touch
             // would fire repeatedly.
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     // Coroutines are started by name string, so renaming the method breaks this at
@@ -75,19 +75,19 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "OptionsButton")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
                     StartCoroutine("ChangeOnceToFalse");
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     m_csIntroSceneControllerScript.m_bShowOptionsPanel = true;
                     m_csIntroSceneControllerScript.PlaySFXForButton();
 
-                    if (!m_bOnce)
+                    if (!m_bOptionsPanelOpen)
                     {
                         // The lookups below find the panel's children by name, so they must run
                         // after this Instantiate.
                         go = Instantiate(m_goIntroOptions, new Vector3(0, 0, -4), Quaternion.identity) as GameObject;
-                        m_bOnce = true;
+                        m_bOptionsPanelOpen = true;
                         // Here MUSIC 1 means on and 0 means off. The sprite is set to show the
                         // stored state when the panel opens.
                         if (PlayerPrefs.GetInt("MUSIC") == 0)
@@ -133,9 +133,9 @@ public class InputEventHandler : MonoBehaviour
             // MUSIC between 1 and 0 and saves at once.
             if (PlayerPrefs.GetInt("MUSIC") == 1)
             {
-                if (!m_bOnce2)
+                if (!m_bTapLocked)
                 {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_MusicOff");
@@ -146,9 +146,9 @@ public class InputEventHandler : MonoBehaviour
             }
             else
             {
-                if (!m_bOnce2)
+                if (!m_bTapLocked)
                 {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_MusicOn");
@@ -167,9 +167,9 @@ public class InputEventHandler : MonoBehaviour
             // applies from the next button sound.
             if (PlayerPrefs.GetInt("SFX") == 1)
             {
-                if (!m_bOnce2)
+                if (!m_bTapLocked)
                 {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     // The click plays before SFX is written, so switching effects off still clicks
                     // and switching them on stays silent.
@@ -181,9 +181,9 @@ public class InputEventHandler : MonoBehaviour
             }
             else
             {
-                if (!m_bOnce2)
+                if (!m_bTapLocked)
                 {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_SfxOn");
@@ -196,9 +196,9 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "3Swipe")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     GameObject go = GameObject.Find("Check");
@@ -210,9 +210,9 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "4Touch")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     GameObject go = GameObject.Find("Check");
@@ -224,9 +224,9 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "5Free")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     m_csRevMobControlerScript.ShowMoreGames();
@@ -235,9 +235,9 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "6More")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     ChartBoostAndroid.showMoreApps();
                     StartCoroutine("ChangeOnceToFalse");
@@ -247,24 +247,24 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "7Resume")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
-                    // Destroys the panel stored by the OptionsButton branch and clears m_bOnce, so
-                    // the next Options tap builds a fresh panel.
+                    // Destroys the panel stored by the OptionsButton branch and clears
+                    // m_bOptionsPanelOpen, so the next Options tap builds a fresh panel.
                     Destroy(go);
-                    m_bOnce = false;
+                    m_bOptionsPanelOpen = false;
             }
         }
 
         if (goTapedObject.name == "MoreButton")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
                 StartCoroutine("ChangeOnceToFalse");
-                m_bOnce2 = true;
+                m_bTapLocked = true;
                 m_csIntroSceneControllerScript.PlaySFXForButton();
                 m_csIntroSceneControllerScript.ShowMoreGames();
 
@@ -274,9 +274,9 @@ public class InputEventHandler : MonoBehaviour
 
         if (goTapedObject.name == "FreeButton")
         {
-            if (!m_bOnce2)
+            if (!m_bTapLocked)
             {
-                    m_bOnce2 = true;
+                    m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     m_csIntroSceneControllerScript.ShowMoreGamesRevmob();
@@ -292,7 +292,7 @@ public class InputEventHandler : MonoBehaviour
     {
 
         yield return new WaitForSeconds(0.5f);
-        m_bOnce2 = false;
+        m_bTapLocked = false;
 
     }
 

@@ -21,7 +21,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	public GameObject m_goGameOptions;
 	GameObject go;
 	
-	bool m_bOnce = false;
+	bool m_bOptionsPanelOpen = false;
 	
 	private AudioSource audio;
 	
@@ -29,7 +29,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	
 	GameObject go2;
 
-	bool m_bOnce2 = false;
+	bool m_bTapLocked = false;
 	
 	// Use this for initialization
 	void Start () {
@@ -135,11 +135,11 @@ public class InputEventHandlerGame : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt("MUSIC") == 1)
 			{
-				// m_bOnce2 blocks repeat presses until ChangeToTrue clears it, since a held touch
+				// m_bTapLocked blocks repeat presses until ChangeToTrue clears it, since a held touch
 				// calls SetData every frame.
-				if(m_bOnce2 == false)
+				if(m_bTapLocked == false)
 				{
-					m_bOnce2 = true;
+					m_bTapLocked = true;
 					StartCoroutine("ChangeToTrue");
 					
 					m_csWorldController.PlaySFXForButton();
@@ -157,9 +157,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 			}
 			else
 			{
-				if(m_bOnce2 == false)
+				if(m_bTapLocked == false)
 				{
-					m_bOnce2 = true;
+					m_bTapLocked = true;
 					StartCoroutine("ChangeToTrue");				
 					
 					m_csWorldController.PlaySFXForButton();
@@ -177,9 +177,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt("SFX") == 1)
 			{
-				if(m_bOnce2 == false)
+				if(m_bTapLocked == false)
 				{
-					m_bOnce2 = true;
+					m_bTapLocked = true;
 					StartCoroutine("ChangeToTrue");
 					
 					m_csWorldController.PlaySFXForButton();
@@ -193,9 +193,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 			}
 			else
 			{
-				if(m_bOnce2 == false)
+				if(m_bTapLocked == false)
 				{
-					m_bOnce2 = true;
+					m_bTapLocked = true;
 					StartCoroutine("ChangeToTrue");
 					
 					m_csWorldController.PlaySFXForButton();
@@ -210,9 +210,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 		}
 		else if(goTapedObject.name == "3Swipe")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -232,9 +232,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 		}
 		else if(goTapedObject.name == "4Touch")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -253,9 +253,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 		}
 		else if(goTapedObject.name == "5Quit")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -269,9 +269,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 		}
 		else if(goTapedObject.name == "7Resume")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -279,8 +279,8 @@ public class InputEventHandlerGame : MonoBehaviour {
 				// go is the menu spawned on pause. The clone is then also destroyed by name in
 				// case that reference no longer points at it.
 				Destroy(go);
-				// m_bOnce is reset here, but nothing shown reads it.
-				m_bOnce = false;
+				// m_bOptionsPanelOpen is reset here, but nothing shown reads it.
+				m_bOptionsPanelOpen = false;
 				
 				m_csWorldController.PauseOrResume();
 				
@@ -294,7 +294,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 		
 		else if(goTapedObject.name == "ButtonRate")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
 				m_csWorldController.PlaySFXForButton();
 								
@@ -302,15 +302,15 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				Application.OpenURL("https://play.google.com/store/apps/details?id=com.examplestudio.game&hl=en");
 			
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 			}
 		}
 		else if(goTapedObject.name == "ButtonPlay")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -320,7 +320,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 		}
 		else if(goTapedObject.name == "ButtonFree")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
 				m_csWorldController.PlaySFXForButton();
 				
@@ -329,15 +329,15 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				
 				
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 			}
 		}
 		else if(goTapedObject.name == "ButtonQuit")
 		{
-			if(m_bOnce2 == false)
+			if(m_bTapLocked == false)
 			{
-				m_bOnce2 = true;
+				m_bTapLocked = true;
 				StartCoroutine("ChangeToTrue");
 				
 				m_csWorldController.PlaySFXForButton();
@@ -389,7 +389,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.000005f);
 		
-		m_bOnce2 = false;
+		m_bTapLocked = false;
 	}
 	
 	/// <summary>
