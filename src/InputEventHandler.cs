@@ -18,8 +18,8 @@ public class InputEventHandler : MonoBehaviour
     //IntroScene
     public GameObject m_goIntroOptions;
     /// <summary>
-    /// True while the options panel held in go exists. Only 7Resume clears it, so the panel is
-    /// never built twice at once.
+    /// True while the options panel held in m_goIntroOptionsClone exists. Only 7Resume clears it, so
+    /// the panel is never built twice at once.
     /// </summary>
     private bool m_bOptionsPanelOpen;
 
@@ -31,7 +31,7 @@ public class InputEventHandler : MonoBehaviour
     public bool m_bSFXOn = true;
     private bool m_bMusicOn = true;
 
-    GameObject go;
+    GameObject m_goIntroOptionsClone;
 
     public ControlPanelVariables m_csControlPanelVariablesScript;
 
@@ -86,7 +86,7 @@ public class InputEventHandler : MonoBehaviour
                     {
                         // The lookups below find the panel's children by name, so they must run
                         // after this Instantiate.
-                        go = Instantiate(m_goIntroOptions, new Vector3(0, 0, -4), Quaternion.identity) as GameObject;
+                        m_goIntroOptionsClone = Instantiate(m_goIntroOptions, new Vector3(0, 0, -4), Quaternion.identity) as GameObject;
                         m_bOptionsPanelOpen = true;
                         // Here MUSIC 1 means on and 0 means off. The sprite is set to show the
                         // stored state when the panel opens.
@@ -111,13 +111,13 @@ public class InputEventHandler : MonoBehaviour
                         // 0). 3Swipe and 4Touch use the same positions.
                         if (PlayerPrefs.GetInt("SWIPE") == 0)
                         {
-                            GameObject go = GameObject.Find("Check");
-                            go.transform.position = new Vector3(0.3f, go.transform.position.y, go.transform.position.z);
+                            GameObject goCheck = GameObject.Find("Check");
+                            goCheck.transform.position = new Vector3(0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
                         }
                         else
                         {
-                            GameObject go = GameObject.Find("Check");
-                            go.transform.position = new Vector3(-0.3f, go.transform.position.y, go.transform.position.z);
+                            GameObject goCheck = GameObject.Find("Check");
+                            goCheck.transform.position = new Vector3(-0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
                         }
                     }
             }
@@ -201,8 +201,8 @@ public class InputEventHandler : MonoBehaviour
                     m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
-                    GameObject go = GameObject.Find("Check");
-                    go.transform.position = new Vector3(-0.3f, go.transform.position.y, go.transform.position.z);
+                    GameObject goCheck = GameObject.Find("Check");
+                    goCheck.transform.position = new Vector3(-0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
                     PlayerPrefs.SetInt("SWIPE", 1);
                     PlayerPrefs.Save();
             }
@@ -215,8 +215,8 @@ public class InputEventHandler : MonoBehaviour
                     m_bTapLocked = true;
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
-                    GameObject go = GameObject.Find("Check");
-                    go.transform.position = new Vector3(0.3f, go.transform.position.y, go.transform.position.z);
+                    GameObject goCheck = GameObject.Find("Check");
+                    goCheck.transform.position = new Vector3(0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
                     PlayerPrefs.SetInt("SWIPE", 0);
                     PlayerPrefs.Save();
             }
@@ -254,7 +254,7 @@ public class InputEventHandler : MonoBehaviour
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     // Destroys the panel stored by the OptionsButton branch and clears
                     // m_bOptionsPanelOpen, so the next Options tap builds a fresh panel.
-                    Destroy(go);
+                    Destroy(m_goIntroOptionsClone);
                     m_bOptionsPanelOpen = false;
             }
         }

@@ -19,7 +19,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	bool m_bMainMenuScene = false;
 	
 	public GameObject m_goGameOptions;
-	GameObject go;
+	GameObject m_goGameOptionsClone;
 	
 	bool m_bOptionsPanelOpen = false;
 	
@@ -27,7 +27,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	
 	public GameObject m_goScoreMenu;
 	
-	GameObject go2;
+	GameObject m_goScoreMenuClone;
 
 	bool m_bTapLocked = false;
 	
@@ -57,7 +57,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	/// </summary>
 	public void EndGame()
 	{
-		go2 = Instantiate(m_goScoreMenu, new Vector3(0.0f, 0.25f, -4.0f), Quaternion.identity) as GameObject;
+		m_goScoreMenuClone = Instantiate(m_goScoreMenu, new Vector3(0.0f, 0.25f, -4.0f), Quaternion.identity) as GameObject;
 		
 		tk2dTextMesh textmesh1 = GameObject.Find("CurrentScore").GetComponent<tk2dTextMesh>();
 		textmesh1.text = "" + m_csWorldController.m_iScore;
@@ -89,7 +89,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				// The menu is spawned before its sprites are set, because 1Music, 2SFX and Check
 				// are found by name inside it.
-				go = Instantiate(m_goGameOptions, new Vector3(0.0f, 0.25f, -4.0f), Quaternion.identity) as GameObject;
+				m_goGameOptionsClone = Instantiate(m_goGameOptions, new Vector3(0.0f, 0.25f, -4.0f), Quaternion.identity) as GameObject;
 				
 				if(PlayerPrefs.GetInt("MUSIC") == 0)
 				{
@@ -117,15 +117,15 @@ public class InputEventHandlerGame : MonoBehaviour {
 				// 3Swipe and 4Touch use the same positions.
 				if(PlayerPrefs.GetInt("SWIPE") == 0)
 				{
-					GameObject go = GameObject.Find("Check");
+					GameObject goCheck = GameObject.Find("Check");
 		
-					go.transform.position = new Vector3(0.3f, go.transform.position.y, go.transform.position.z);
+					goCheck.transform.position = new Vector3(0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
 				}
 				else
 				{
-					GameObject go = GameObject.Find("Check");
+					GameObject goCheck = GameObject.Find("Check");
 		
-					go.transform.position = new Vector3(-0.3f, go.transform.position.y, go.transform.position.z);
+					goCheck.transform.position = new Vector3(-0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
 				}	
 				
 	
@@ -217,9 +217,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				m_csWorldController.PlaySFXForButton();
 				
-				GameObject go = GameObject.Find("Check");
+				GameObject goCheck = GameObject.Find("Check");
 		
-				go.transform.position = new Vector3(-0.3f, go.transform.position.y, go.transform.position.z);
+				goCheck.transform.position = new Vector3(-0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
 				
 
 				PlayerPrefs.SetInt("SWIPE", 1);
@@ -239,9 +239,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				m_csWorldController.PlaySFXForButton();
 				
-				GameObject go = GameObject.Find("Check");
+				GameObject goCheck = GameObject.Find("Check");
 		
-				go.transform.position = new Vector3(0.3f, go.transform.position.y, go.transform.position.z);
+				goCheck.transform.position = new Vector3(0.3f, goCheck.transform.position.y, goCheck.transform.position.z);
 
 				PlayerPrefs.SetInt("SWIPE", 0);
 		
@@ -276,9 +276,9 @@ public class InputEventHandlerGame : MonoBehaviour {
 				
 				m_csWorldController.PlaySFXForButton();
 				
-				// go is the menu spawned on pause. The clone is then also destroyed by name in
-				// case that reference no longer points at it.
-				Destroy(go);
+				// m_goGameOptionsClone is the menu spawned on pause. The clone is then also destroyed by
+				// name in case that reference no longer points at it.
+				Destroy(m_goGameOptionsClone);
 				// m_bOptionsPanelOpen is reset here, but nothing shown reads it.
 				m_bOptionsPanelOpen = false;
 				

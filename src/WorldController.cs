@@ -87,7 +87,7 @@ public class WorldController : MonoBehaviour
 	
 	//PauseOptions
 	public GameObject m_goGameOptions;
-	private GameObject go;
+	private GameObject m_goGameOptionsClone;
 	
 	
 	
@@ -169,7 +169,7 @@ public class WorldController : MonoBehaviour
 				//game has been paused flag
 				m_bGameIsPaused = true;
 				//updates the option icons according to the saved settings
-				go = Instantiate(m_goGameOptions,new Vector3(0,0.25f,-4),
+				m_goGameOptionsClone = Instantiate(m_goGameOptions,new Vector3(0,0.25f,-4),
 				                                       Quaternion.identity) as GameObject;
 				if(PlayerPrefs.GetInt("MUSIC")==0)
 				{
@@ -227,7 +227,7 @@ public class WorldController : MonoBehaviour
 			//game has been paused flag
 			m_bGameIsPaused = true;
 			//updates the option icons according to the saved settings
-			go = Instantiate(m_goGameOptions,new Vector3(0,0.25f,-4),
+			m_goGameOptionsClone = Instantiate(m_goGameOptions,new Vector3(0,0.25f,-4),
 			                                       Quaternion.identity) as GameObject;
 			// Icons read the saved PlayerPrefs values with 0 meaning off, while SaveSettings
 			// writes 0 for on.
