@@ -35,20 +35,20 @@ public class InputEventHandler : MonoBehaviour
 
     public ControlPanelVariables m_csControlPanelVariablesScript;
 
-    AudioSource audio;
+    AudioSource m_asMusic;
 
     // Use this for initialization
     void Start()
     {
         m_csIntroSceneControllerScript = m_goIntroSceneController.GetComponent<IntroScript>();
         m_csFadeInOutFullScreenScript = m_goFadeInOutFullScreen.GetComponent<FadeInOutFullScreen>();
-        audio = m_goIntroSceneController.GetComponent<AudioSource>();
+        m_asMusic = m_goIntroSceneController.GetComponent<AudioSource>();
 
         // GetInt returns 0 for a missing key, so music stays paused until MUSIC has been stored as
         // 1.
         if (PlayerPrefs.GetInt("MUSIC") == 0)
         {
-            audio.Pause();
+            m_asMusic.Pause();
         }
 
     }
@@ -139,7 +139,7 @@ public class InputEventHandler : MonoBehaviour
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_MusicOff");
-                    audio.Pause();
+                    m_asMusic.Pause();
                     PlayerPrefs.SetInt("MUSIC", 0);
                     PlayerPrefs.Save();
                 }
@@ -152,7 +152,7 @@ public class InputEventHandler : MonoBehaviour
                     StartCoroutine("ChangeOnceToFalse");
                     m_csIntroSceneControllerScript.PlaySFXForButton();
                     goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_MusicOn");
-                    audio.Play();
+                    m_asMusic.Play();
                     PlayerPrefs.SetInt("MUSIC", 1);
                     PlayerPrefs.Save();
                 }

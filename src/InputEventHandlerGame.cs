@@ -23,7 +23,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 	
 	bool m_bOptionsPanelOpen = false;
 	
-	private AudioSource audio;
+	private AudioSource m_asMusic;
 	
 	public GameObject m_goScoreMenu;
 	
@@ -37,16 +37,16 @@ public class InputEventHandlerGame : MonoBehaviour {
 		
 		m_csFadeInOutFullScreenScript.FadeOutStarter();
 
-		audio = GameObject.Find("WorldController").GetComponent<AudioSource>();
+		m_asMusic = GameObject.Find("WorldController").GetComponent<AudioSource>();
 		
 		
 		if(PlayerPrefs.GetInt("MUSIC") == 0)
 		{
-			audio.Pause();
+			m_asMusic.Pause();
 		}
 		else
 		{
-			audio.Play();
+			m_asMusic.Play();
 		}	
 		
 	}
@@ -147,7 +147,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 					
 					// Pausing the music is separate from saving the MUSIC preference. Start
 					// applies the saved value again on the next load.
-					audio.Pause();
+					m_asMusic.Pause();
 					PlayerPrefs.SetInt("MUSIC", 0);
 			
 					PlayerPrefs.Save();
@@ -165,7 +165,7 @@ public class InputEventHandlerGame : MonoBehaviour {
 					m_csWorldController.PlaySFXForButton();
 					goTapedObject.GetComponent<tk2dSprite>().spriteId = goTapedObject.GetComponent<tk2dSprite>().GetSpriteIdByName("Txt_MusicOn");
 					
-					audio.Play();
+					m_asMusic.Play();
 					PlayerPrefs.SetInt("MUSIC", 1);
 			
 					PlayerPrefs.Save();
