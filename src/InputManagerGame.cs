@@ -52,36 +52,26 @@ public class InputManagerGame : MonoBehaviour {
 					{							
 						if(PlayerPrefs.GetInt("SWIPE") == 0)
 						{
-							RaycastHit hit2D = new RaycastHit();
+							RaycastHit hit;
 							 
 							Ray ray = Camera.main.ScreenPointToRay(touch.position);
 							
-							if(Physics.Raycast(ray, out hit2D))
+							if(Physics.Raycast(ray, out hit))
 							{
-							    float xPos = hit2D.point.x;
-							    float yPos = hit2D.point.y;
-							    float zPos = hit2D.point.z;
-							    GameObject touchedObject = hit2D.collider.gameObject;
-								
-								IEH.SetData(touchedObject, xPos, yPos, zPos, m_bMouseButtonPressed);
+								IEH.SetData(hit.collider.gameObject, hit.point.x, hit.point.y, hit.point.z, m_bMouseButtonPressed);
 								
 							}
 							
 						}
 						else
 						{
-							RaycastHit hit2D = new RaycastHit();
+							RaycastHit hit;
 							 
 							Ray ray = Camera.main.ScreenPointToRay(touch.position);
 							
-							if(Physics.Raycast(ray, out hit2D))
+							if(Physics.Raycast(ray, out hit))
 							{
-							    float xPos = hit2D.point.x;
-							    float yPos = hit2D.point.y;
-							    float zPos = hit2D.point.z;
-							    GameObject touchedObject = hit2D.collider.gameObject;
-								
-								IEH.SetData(touchedObject, xPos, yPos, zPos, m_bMouseButtonPressed);
+								IEH.SetData(hit.collider.gameObject, hit.point.x, hit.point.y, hit.point.z, m_bMouseButtonPressed);
 								
 								// Swipe mode on a handheld device uses the movement of the touch
 								// in this frame. More than 2 pixels either way moves the hero, so
@@ -127,36 +117,26 @@ public class InputManagerGame : MonoBehaviour {
 				
 				if(PlayerPrefs.GetInt("SWIPE") == 0)
 				{
-					RaycastHit hit2D = new RaycastHit();
+					RaycastHit hit;
 				
 					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 					
-					if(Physics.Raycast(ray, out hit2D))
+					if(Physics.Raycast(ray, out hit))
 					{
-					    float xPos = hit2D.point.x;
-					    float yPos = hit2D.point.y; 
-					    float zPos = hit2D.point.z;
-					    GameObject touchedObject = hit2D.collider.gameObject;
-						
-						IEH.SetData(touchedObject, xPos, yPos, zPos, m_bMouseButtonPressed);
+						IEH.SetData(hit.collider.gameObject, hit.point.x, hit.point.y, hit.point.z, m_bMouseButtonPressed);
 						
 					}
 					
 				}
 				else
 				{
-					RaycastHit hit2D = new RaycastHit();
+					RaycastHit hit;
 				
 					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 					
-					if(Physics.Raycast(ray, out hit2D))
+					if(Physics.Raycast(ray, out hit))
 					{
-					    float xPos = hit2D.point.x;
-					    float yPos = hit2D.point.y; 
-					    float zPos = hit2D.point.z;
-					    GameObject touchedObject = hit2D.collider.gameObject;
-						
-						IEH.SetData(touchedObject, xPos, yPos, zPos, m_bMouseButtonPressed);
+						IEH.SetData(hit.collider.gameObject, hit.point.x, hit.point.y, hit.point.z, m_bMouseButtonPressed);
 						
 						
 						m_v3EndPos = Input.mousePosition;

@@ -33,24 +33,15 @@ public class InputMgr : MonoBehaviour
                     if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
                     {
                         RaycastHit hit;
-                        hit = new RaycastHit();
 
                         Ray ray = Camera.main.ScreenPointToRay(touch.position);
 
                         if (Physics.Raycast(ray, out hit))
                         {
-
-                            float hitX = hit.point.x;
-                            float hitY = hit.point.y;
-                            float hitZ = hit.point.z;
-
-                            GameObject otherCollider = hit.collider.gameObject;
-
-
-                            IEH.SetData(otherCollider,
-                                        hitX,
-                                        hitY,
-                                        hitZ,
+                            IEH.SetData(hit.collider.gameObject,
+                                        hit.point.x,
+                                        hit.point.y,
+                                        hit.point.z,
                                         m_bMouseButtonPressed);
 
                         }
@@ -80,25 +71,15 @@ public class InputMgr : MonoBehaviour
                 m_bMouseButtonPressed = false;
 
                 RaycastHit hit;
-                hit = new RaycastHit();
 
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
                 if (Physics.Raycast(ray, out hit))
                 {
-
-
-                    float hitX = hit.point.x;
-                    float hitY = hit.point.y;
-                    float hitZ = hit.point.z;
-
-                    GameObject otherCollider = hit.collider.gameObject;
-
-
-                    IEH.SetData(otherCollider,
-                                hitX,
-                                hitY,
-                                hitZ,
+                    IEH.SetData(hit.collider.gameObject,
+                                hit.point.x,
+                                hit.point.y,
+                                hit.point.z,
                                 m_bMouseButtonPressed);
                 }
             }
