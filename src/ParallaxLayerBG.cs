@@ -14,7 +14,6 @@ public class ParallaxLayerBG : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		CharacterController controller = GetComponent<CharacterController>();
 		m_csWorldController = GameObject.Find("WorldController").GetComponent<WorldController>();		
 		
 		m_fFallSpeed = -0.1f;
