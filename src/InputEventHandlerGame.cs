@@ -59,13 +59,13 @@ public class InputEventHandlerGame : MonoBehaviour {
 	{
 		m_goScoreMenuClone = Instantiate(m_goScoreMenu, new Vector3(0.0f, 0.25f, -4.0f), Quaternion.identity) as GameObject;
 		
-		tk2dTextMesh textmesh1 = GameObject.Find("CurrentScore").GetComponent<tk2dTextMesh>();
-		textmesh1.text = "" + m_csWorldController.m_iScore;
-		textmesh1.Commit ();
+		tk2dTextMesh meshCurrentScore = GameObject.Find("CurrentScore").GetComponent<tk2dTextMesh>();
+		meshCurrentScore.text = "" + m_csWorldController.m_iScore;
+		meshCurrentScore.Commit ();
 		
-		tk2dTextMesh textmesh2 = GameObject.Find("BestScore").GetComponent<tk2dTextMesh>();
-		textmesh2.text = "" + PlayerPrefs.GetInt("HighScore");
-		textmesh2.Commit ();
+		tk2dTextMesh meshBestScore = GameObject.Find("BestScore").GetComponent<tk2dTextMesh>();
+		meshBestScore.text = "" + PlayerPrefs.GetInt("HighScore");
+		meshBestScore.Commit ();
 	}
 	
 	/// <summary>
