@@ -345,34 +345,34 @@ public class WorldController : MonoBehaviour
 		yield return new WaitForSeconds(3f);
 		
 		//random varitaions
-		float random = Random.Range(0, 100) ;
+		float typeRoll = Random.Range(0, 100) ;
 		
 		//local x position var
 		float xPos = 0.0f;
 			
 		//random posibility of diferent gem types asigment
-		if(random<=20)
+		if(typeRoll<=20)
 		{
 			m_goChosenPrefab = m_goFallingGemRed;
 		}
-		else if(random<=50)
+		else if(typeRoll<=50)
 		{
 			m_goChosenPrefab = m_goFallingGemBlue;
 		}
-		else if(random<=100)
+		else if(typeRoll<=100)
 		{
 			m_goChosenPrefab = m_goFallingGemGreen;
 		}
 		
 		//random variation of 2 outcomes
-		int random2 = Random.Range(1, 3) ;
+		int laneRoll = Random.Range(1, 3) ;
 		
 		//assignment of random position to xPos var
-		if(random2==1)
+		if(laneRoll==1)
 		{
 			xPos=   -0.25f;
 		}
-		else if(random2==2)
+		else if(laneRoll==2)
 		{
 			xPos=   0.25f;
 		}
@@ -497,42 +497,42 @@ public class WorldController : MonoBehaviour
 		}
 		
 		//random varitaions
-		float random = Random.Range(0, 40) ;
+		float typeRoll = Random.Range(0, 40) ;
 		
 		//local x position var
 		float xPos = 0.0f;
 
 		//obstacle prefab asigment
-		if(random<=10)
+		if(typeRoll<=10)
 		{
 			m_goChosenPrefab = m_goFallingRockObstaclePrefab;
 		}	
-		else if(random<=20)
+		else if(typeRoll<=20)
 		{
 			m_goChosenPrefab = m_goFallingRockObstaclePrefab;
 		}
-		else if(random<=30)
+		else if(typeRoll<=30)
 		{
 			m_goChosenPrefab = m_goFallingRockObstaclePrefab;
 		}
-		else if(random<=40)
+		else if(typeRoll<=40)
 		{
 			m_goChosenPrefab = m_goFallingRockObstaclePrefab;
 		}
 	
 		//randowm varietion of 3 rand outcomes has 1/3 posibility of happening
-		int random2 = Random.Range(1, 4) ;
+		int laneRoll = Random.Range(1, 4) ;
 		
 		//assignment of random position to xPos var
-		if(random2==1)
+		if(laneRoll==1)
 		{
 			xPos=   -0.5f;
 		}
-		else if(random2==2)
+		else if(laneRoll==2)
 		{
 			xPos=   0.0f;
 		}
-		else if(random2==3)
+		else if(laneRoll==3)
 		{
 			xPos=   0.5f;
 		}
@@ -548,52 +548,52 @@ public class WorldController : MonoBehaviour
 	IEnumerator CreatePrefabClones()
 	{
 		//random varitaions
-		float random = Random.Range(0, 80) ;
+		float typeRoll = Random.Range(0, 80) ;
 		//logic for always starting the game with a double climbing object
 		if(m_iFirstObject==0)
 		{
 			// The first roll is forced to 41 to 79, so the game always starts with a double
 			// object.
-			random = Random.Range(41, 80) ;
+			typeRoll = Random.Range(41, 80) ;
 			m_iFirstObject=1;
 		}
 			
 		//random posibility of diferent climbing object types asigment
-		if(random<=10)
+		if(typeRoll<=10)
 		{
 			m_goChosenPrefab = m_goRopePrefab;
 		}	
-		else if(random<=20)
+		else if(typeRoll<=20)
 		{
 			m_goChosenPrefab = m_goLadderPrefab;
 		}
-		else if(random<=30)
+		else if(typeRoll<=30)
 		{
 			m_goChosenPrefab = m_goVinePrefab;
 		}
-		else if(random<=40)
+		else if(typeRoll<=40)
 		{
 			m_goChosenPrefab = m_goRockWallPrefab;
 		}
-		else if(random<=50)
+		else if(typeRoll<=50)
 		{
 			m_goChosenPrefab = m_goRopeDoublePrefab;
 		}	
-		else if(random<=60)
+		else if(typeRoll<=60)
 		{
 			m_goChosenPrefab = m_goLadderDoublePrefab;
 		}
-		else if(random<=70)
+		else if(typeRoll<=70)
 		{
 			m_goChosenPrefab = m_goVineDoublePrefab;
 		}
-		else if(random<=80)
+		else if(typeRoll<=80)
 		{
 			m_goChosenPrefab = m_goRockWallDoublePrefab;
 		}
 		
 		//randowm varietion of 3 rand outcomes has 1/3 posibility of happening
-		int random2 = Random.Range(1, 4) ;
+		int laneRoll = Random.Range(1, 4) ;
 		
 		//local x position var, starting at the last lane so the loop below always picks another
 		float xPos = m_fLastPrefabXPosition;
@@ -602,7 +602,7 @@ public class WorldController : MonoBehaviour
 		while(xPos==m_fLastPrefabXPosition)
 		{	
 			//assignment of random position to xPos var
-			if(random2==1)
+			if(laneRoll==1)
 			{
 				if(m_fLastPrefabXPosition!=-0.5f)
 				{
@@ -612,18 +612,18 @@ public class WorldController : MonoBehaviour
 				{
 					// Rerolls between the two other lanes whenever the chosen lane equals the last
 					// one.
-					random2 =Random.Range(1, 3) ;
-					if(random2==1)
+					laneRoll =Random.Range(1, 3) ;
+					if(laneRoll==1)
 					{
-						random2=2;
+						laneRoll=2;
 					}
 					else
 					{
-						random2=3;	
+						laneRoll=3;	
 					}
 				}
 			}
-			if(random2==2)
+			if(laneRoll==2)
 			{
 				if(m_fLastPrefabXPosition!=0.0f)
 				{
@@ -631,18 +631,18 @@ public class WorldController : MonoBehaviour
 				}
 				else
 				{
-					random2 =Random.Range(1, 3);
-					if(random2==1)
+					laneRoll =Random.Range(1, 3);
+					if(laneRoll==1)
 					{
-						random2=1;
+						laneRoll=1;
 					}
 					else
 					{
-						random2=3;	
+						laneRoll=3;	
 					}
 				}
 			}
-			if(random2==3)
+			if(laneRoll==3)
 			{
 
 				if(m_fLastPrefabXPosition!=0.5f)
@@ -651,14 +651,14 @@ public class WorldController : MonoBehaviour
 				}
 				else
 				{
-					random2 =Random.Range(1, 3) ;
-					if(random2==1)
+					laneRoll =Random.Range(1, 3) ;
+					if(laneRoll==1)
 					{
-						random2=1;
+						laneRoll=1;
 					}
 					else
 					{
-					random2=2;	
+					laneRoll=2;	
 					}
 				}
 			}
